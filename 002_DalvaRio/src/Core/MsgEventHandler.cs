@@ -1,0 +1,7 @@
+namespace DalvaRio.Core
+{
+	/// <summary>
+	/// Summary description for MsgEventHandler.
+	/// </summary>
+	public delegate void MsgEventHandler(object sender,MsgEventArgs e);
+}
