@@ -9,6 +9,7 @@ using System.Xml;
 using DalvaRio.KeywordCrawler;
 using System.IO;
 using System.Text;
+using HtmlParser = DalvaRio.Net.HtmlParser;
 
 
 namespace DalvaRio.KeywordCrawler

@@ -121,7 +121,7 @@ namespace DalvaRio.KeywordCrawler
 			lvPages.ListViewItemSorter = new ListViewItemComparer(0,ref lvPages);
 			((Button)bExplore).Tag = true;
 			// Settings are kept per user under HKEY_CURRENT_USER, with REG_PATH as the subkey.
-			regMan = new RegManager(RegistryRoot.HKEY_CURRENT_USER);
+			regMan = new RegManager(RegistryRoot.CurrentUser);
 			// This string must match an entry in cmbChange's items exactly, or "weekly" will not
 			// be preselected as the default sitemap change frequency.
 			cmbChange.SelectedItem = "weekly";
@@ -148,7 +148,6 @@ namespace DalvaRio.KeywordCrawler
 		WebPage LastWP = null;
 
 		#region delegates
-		private delegate void delAddNode(Node n);
 		private GoogleRankerThread grt = null;
 		private ucListBoxEx uclbPages2;
 		private ucListBoxEx uclbKeywords2;

@@ -1,0 +1,7 @@
+namespace DalvaRio.CommonControls
+{
+	public partial class MinMaxAvgChart
+	{
+		void Init(){}
+	}
+}
