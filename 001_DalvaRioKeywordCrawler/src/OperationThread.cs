@@ -109,10 +109,18 @@ namespace DalvaRio.KeywordCrawler
 				// ROBOTS LOADING
 				string s = "";
 				Robots r = new Robots(StartingUrl);
+				OnVisitingRobots(new MsgEventArgs("robots.txt"));
 				try
 				{
 					r.Load(USER_AGENT_SHORT);
-					OnVisitedRobotsSuccess(EventArgs.Empty);
+					if (r.FileExists)
+					{
+						OnVisitedRobotsSuccess(EventArgs.Empty);
+					}
+					else
+					{
+						OnVisitedRobotsError(EventArgs.Empty);
+					}
 				}
 				catch (ThreadAbortException)
 				{
@@ -195,8 +203,8 @@ namespace DalvaRio.KeywordCrawler
 						{
 							if (KeyWordTreeView != null)
 							{
-								// The first change sends the initial empty node, and the last
-								// letter's node is never sent after the loop ends.
+								// The first change sends the initial empty node; the last
+								// letter's node is sent after the loop ends.
 								KeyWordTreeView(this, new MsgExEventArgs(TNToXml(tn), null, Color.Black));
 							}
 							tn = new TreeNode(k.ToString()[0].ToString());
@@ -206,6 +214,10 @@ namespace DalvaRio.KeywordCrawler
 						// add k to treenode
 						tn.Nodes.Add(k.ToString() + " - " + k.Count);
 					}
+				}
+				if (KeyWordTreeView != null && test_lettre != ' ')
+				{
+					KeyWordTreeView(this, new MsgExEventArgs(TNToXml(tn), null, Color.Black));
 				}
 				// END
 

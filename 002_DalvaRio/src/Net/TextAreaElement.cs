@@ -14,9 +14,8 @@ namespace DalvaRio.Net
 		private string text="";
 		public TextAreaElement(string HtmlStatement)
 		{
-			// FillAttributes is called after att is created here; whether it fills att or ae is
-			// not shown in this file.
-			att=new Hashtable();
+			// FillAttributes fills the base class's ae, so att is that same table.
+			att=ae;
 			FillAttributes(HtmlStatement);
 			valid=att.ContainsKey("name") && att["name"].ToString()!="";
 			// The default value is the raw text between the first '>' and the next '<', with no

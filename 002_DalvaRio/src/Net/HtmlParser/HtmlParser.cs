@@ -23,10 +23,14 @@ namespace DalvaRio.Net.HtmlParser {
 				MetaElement me = new MetaElement(m.Value) ; 
 				metas.Add(me) ; 
 				// A robots meta such as content="noindex, nofollow" clears the matching flags.
-				if(me.Attributes.ContainsKey("name") && me.Attributes["name"].ToString().ToLower() == "robots" && me.Attributes.ContainsKey("content")){
-					string c = me.Attributes["content"].ToString().ToLower() ; 
-					if(c.IndexOf("noindex") != -1)index = false ; 
-					if(c.IndexOf("nofollow") != -1)follow = false ; 
+				string name = "" , content = "" ; 
+				foreach(DictionaryEntry a in me.Attributes){
+					if(a.Key.ToString().ToLower() == "name")name = a.Value.ToString().ToLower() ; 
+					if(a.Key.ToString().ToLower() == "content")content = a.Value.ToString().ToLower() ; 
+				} 
+				if(name == "robots"){
+					if(content.IndexOf("noindex") != -1)index = false ; 
+					if(content.IndexOf("nofollow") != -1)follow = false ; 
 				} 
 			} 
 

@@ -13,11 +13,11 @@ namespace DalvaRio.Net.HtmlParser {
 		public bool FileExists = false ; 
      
 		/// <summary>
-		/// Always targets /robots.txt at the root of the page's scheme and host, whatever path the
-		/// given uri has.
+		/// Always targets /robots.txt at the root of the page's scheme, host and port, whatever
+		/// path the given uri has.
 		/// </summary>
 		public Robots(UriEx uri){
-			Uri = new UriEx(uri.Scheme + @"://" + uri.Host + @"/robots.txt"); 
+			Uri = new UriEx(uri.Scheme + @"://" + uri.Authority + @"/robots.txt"); 
 			dis = new string[0] ; 
 		} 
 
