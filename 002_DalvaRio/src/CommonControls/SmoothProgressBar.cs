@@ -249,6 +249,75 @@ namespace DalvaRio.CommonControls
 		#endregion
 		#region Evenements
 
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			Graphics g = e.Graphics;
+			g.SmoothingMode = aa ? SmoothingMode.AntiAlias : SmoothingMode.HighSpeed;
+			g.TextRenderingHint = aa ? System.Drawing.Text.TextRenderingHint.AntiAlias : System.Drawing.Text.TextRenderingHint.SystemDefault;
+
+			// The smooth border has rounded corners, so the bar is clipped to the same path.
+			if (b == System.Windows.Forms.BorderStyle.FixedSingle)
+			{
+				g.SetClip(Utils.GetRoundPath(Width-1, Height-1, BORDER_RAD));
+			}
+
+			using (SolidBrush backBrush = new SolidBrush(back))
+			{
+				g.FillRectangle(backBrush, 0, 0, Width, Height);
+			}
+
+			// With Minimum 0, Maximum 100, Value 50 and Width 100, the first 50 pixels are filled.
+			int barWidth = (int)((long)(val - min) * Width / (max - min));
+			brushRect = new Rectangle(0, 0, barWidth, Height);
+			// A gradient brush cannot be built on an empty rectangle, so nothing is filled at the
+			// minimum.
+			if (barWidth > 0)
+			{
+				brushBar = new LinearGradientBrush(brushRect, start, end, angle, false);
+				g.FillRectangle(brushBar, brushRect);
+				brushBar.Dispose();
+			}
+
+			g.ResetClip();
+
+			switch (b)
+			{
+				case System.Windows.Forms.BorderStyle.Fixed3D:
+					DrawRectBorder(g, Width-1, Height-1);
+					break;
+				case System.Windows.Forms.BorderStyle.FixedSingle:
+					DrawSmoothBorder(g);
+					break;
+			}
+
+			string text = null;
+			switch (tts)
+			{
+				case TextToShow.Percent:
+					text = ((long)(val - min) * 100 / (max - min)).ToString() + "%";
+					break;
+				case TextToShow.Value:
+					text = val.ToString();
+					break;
+				case TextToShow.Text:
+					text = Text;
+					break;
+			}
+
+			if (text != null)
+			{
+				using (StringFormat sf = new StringFormat())
+				using (SolidBrush textBrush = new SolidBrush(ForeColor))
+				{
+					sf.Alignment = StringAlignment.Center;
+					sf.LineAlignment = StringAlignment.Center;
+					g.DrawString(text, Font, textBrush, new RectangleF(0, 0, Width, Height), sf);
+				}
+			}
+
+			base.OnPaint (e);
+		}
+
 		protected override void OnResize(EventArgs e)
 		{
 			CheckSize();			
