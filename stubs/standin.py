@@ -10,7 +10,7 @@ Listens on 127.0.0.1:PORT and answers as an HTTP proxy would, so the program's p
 Usage: standin.py PORT RANKS VERSION
 """
 import sys
-from http.server import BaseHTTPRequestHandler, HTTPServer
+from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 from urllib.parse import urlsplit, unquote
 
 PORT, RANKS, VERSION = int(sys.argv[1]), sys.argv[2], sys.argv[3]
@@ -42,4 +42,4 @@ class Proxy(BaseHTTPRequestHandler):
         self.wfile.write(body)
 
 
-HTTPServer(("127.0.0.1", PORT), Proxy).serve_forever()
+ThreadingHTTPServer(("127.0.0.1", PORT), Proxy).serve_forever()

@@ -118,7 +118,7 @@ namespace DalvaRio.Tests
 			Assert.Equal("a,b", ((MetaElement)r.Metas[0]).Attributes["content"]);
 			Assert.False(r.RobotIndex);
 			Assert.True(r.RobotFollow);
-			Assert.Equal("Fish & Chips Hello world", r.ParsedContent);
+			Assert.Equal(" Fish & Chips Hello world ", r.ParsedContent);
 
 			var plain = Parser.Parse("<p>text</p>");
 			Assert.Equal("", plain.Title);

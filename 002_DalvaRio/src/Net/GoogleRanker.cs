@@ -266,6 +266,7 @@ namespace DalvaRio.Net {
                 HttpWebRequest req = (HttpWebRequest)WebRequest.Create(requestUrl) ; 
                 HttpWebResponse res = (HttpWebResponse)req.GetResponse() ; 
                 result = new StreamReader(res.GetResponseStream()).ReadToEnd() ; 
+                res.Close() ; 
                 if(WebPage.UseProxy) {
                     GlobalProxySelection.Select = GlobalProxySelection.GetEmptyWebProxy() ; 
                 } 

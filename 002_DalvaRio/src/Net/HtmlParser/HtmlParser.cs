@@ -34,11 +34,12 @@ namespace DalvaRio.Net.HtmlParser {
 				} 
 			} 
 
-			// Comments, scripts and styles go whole, every other tag becomes a space.
+			// Comments, scripts and styles go whole, every other tag becomes a space. The text is
+			// not trimmed, so the texts of pages joined one after another keep their words apart.
 			string text = Regex.Replace(html , "<!--.*?-->|<script[^>]*>.*?</script>|<style[^>]*>.*?</style>" , " " , OPT) ; 
 			text = Regex.Replace(text , "<[^>]*>" , " " , OPT) ; 
 			text = WebUtility.HtmlDecode(text).Replace("\r" , " ").Replace("\n" , " ").Replace("\t" , " ") ; 
-			HtmlParserResult res = new HtmlParserResult(title , metas , StringUtil.ClearDuplicateSpaces(text).Trim()) ; 
+			HtmlParserResult res = new HtmlParserResult(title , metas , StringUtil.ClearDuplicateSpaces(text)) ; 
 			res.RobotIndex = index ; 
 			res.RobotFollow = follow ; 
 			return res ; 
