@@ -116,6 +116,10 @@ namespace DalvaRio.Net.HtmlParser{
                         this.ErrorPages.Add(page) ; 
                     } 
                 }
+                catch(System.Threading.ThreadAbortException) {
+                    // A stop ends the crawl; Mono would not raise it again after the catch-all.
+                    throw ; 
+                }
                 catch {
                     page.error = true ; 
                     this.ErrorPages.Add(page) ; 
