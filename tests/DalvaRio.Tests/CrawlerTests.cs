@@ -207,7 +207,7 @@ namespace DalvaRio.Tests
 			Field<NumericUpDown>(form, "udDisplay").Value = 20;
 			Field<CheckBox>(form, "chkStay").Checked = true;
 			Field<ComboBox>(form, "cmbChange").SelectedItem = "monthly";
-			Field<TextBox>(form, "txtProxy").Text = "10.0.0.1";
+			Field<TextBox>(form, "txtProxy").Text = "127.0.0.1";
 			Field<TextBox>(form, "txtProxyPort").Text = "3128";
 			Field<NumericUpDown>(form, "udDelay").Value = 2.5m;
 			Field<NumericUpDown>(form, "udPriority").Value = 3;
@@ -215,7 +215,7 @@ namespace DalvaRio.Tests
 
 			form = new Form1();
 			form.Show();
-			Assert.Equal("http://example.test/|6|20|True|monthly|10.0.0.1:3128|2.5|3", settings(form));
+			Assert.Equal("http://example.test/|6|20|True|monthly|127.0.0.1:3128|2.5|3", settings(form));
 			form.Close();
 		}
 
