@@ -13,23 +13,26 @@ namespace DalvaRio.Tests
 {
 	/// <summary>
 	/// A small web site served on 127.0.0.1 inside the test: path to content type and body;
-	/// paths ending in ".gz.html" are sent gzip-encoded, unknown paths get 404.
+	/// paths ending in ".gz.html" are sent gzip-encoded, unknown paths get 404. With Answer set
+	/// it acts as a proxy for any host instead: Answer maps the requested address to the reply's
+	/// text, or to null for a 502.
 	/// </summary>
 	public sealed class TestSite : IDisposable
 	{
 		public readonly Dictionary<string, string[]> Pages = new Dictionary<string, string[]>();
 		public readonly List<string> Requests = new List<string>();
 		public readonly string Root;
+		public Func<string, string> Answer;
 		private readonly HttpListener listener = new HttpListener();
 
-		public TestSite()
+		public TestSite(bool anyHost = false)
 		{
 			var tcp = new TcpListener(IPAddress.Loopback, 0);
 			tcp.Start();
 			int port = ((IPEndPoint)tcp.LocalEndpoint).Port;
 			tcp.Stop();
 			Root = "http://127.0.0.1:" + port + "/";
-			listener.Prefixes.Add(Root);
+			listener.Prefixes.Add(anyHost ? "http://*:" + port + "/" : Root);
 			listener.Start();
 			new Thread(Serve) { IsBackground = true }.Start();
 		}
@@ -53,6 +56,14 @@ namespace DalvaRio.Tests
 
 		private void Respond(HttpListenerContext ctx)
 		{
+			if (Answer != null)
+			{
+				string text = Answer(ctx.Request.RawUrl);
+				if (text == null) ctx.Response.StatusCode = 502;
+				else { byte[] b = Encoding.ASCII.GetBytes(text); ctx.Response.OutputStream.Write(b, 0, b.Length); }
+				ctx.Response.Close();
+				return;
+			}
 			string[] page;
 			if (!Pages.TryGetValue(ctx.Request.Url.AbsolutePath, out page))
 			{
