@@ -200,6 +200,13 @@ namespace DalvaRio.KeywordCrawler
 
 		private void ot_TopStep(object sender, MsgTopEventArgs e)
 		{
+			// Posts the line onto the form's thread, as ot_Finish does: under Mono, scrolling the
+			// log from the crawl's thread hangs. The lines are queued ahead of ot_Finished.
+			this.BeginInvoke(new OperationThread.MsgTopEventHandler(this.ot_TopStepped), new object[]{sender, e});
+		}
+
+		private void ot_TopStepped(object sender, MsgTopEventArgs e)
+		{
 			rtb.SelectionFont = new Font(rtb.Font, FontStyle.Bold);
 			rtb.SelectionColor = e.topColor;
 			rtb.AppendText(e.Position + "\t");

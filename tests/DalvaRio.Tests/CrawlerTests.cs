@@ -37,14 +37,16 @@ namespace DalvaRio.Tests
 			o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
 		}
 
-		/// <summary>Pumps the form's messages until done holds or the time runs out.</summary>
+		/// <summary>Runs the form's message loop, as Application.Run does in the program, until done holds or the time runs out.</summary>
 		public static bool Pump(Func<bool> done, int seconds = 30)
 		{
 			var end = DateTime.Now.AddSeconds(seconds);
-			while (!done() && DateTime.Now < end)
+			var loop = new ApplicationContext();
+			using (var timer = new System.Windows.Forms.Timer { Interval = 20 })
 			{
-				Application.DoEvents();
-				Thread.Sleep(20);
+				timer.Tick += (s, e) => { if (done() || DateTime.Now >= end) loop.ExitThread(); };
+				timer.Start();
+				Application.Run(loop);
 			}
 			return done();
 		}
@@ -152,6 +154,21 @@ namespace DalvaRio.Tests
 				Assert.Equal("/missing.html", broken.Nodes[0].Text);
 				Assert.Equal(3, Field<TreeView>(form, "tvBacklink").Nodes.Count);
 				Assert.DoesNotContain(site.Requests, r => r.StartsWith("/private"));
+				form.Close();
+			}
+		}
+
+		[Fact]
+		public void TopListLongerThanTheLogEndsWithEveryLineAndThenTheMetaLine()
+		{
+			// 60 words, the n-th written n times, so the top list is "1\t60\t..." down to "60\t1\t...".
+			var words = Enumerable.Range(1, 60).Select(n => "w" + (char)('a' + n / 26) + (char)('a' + n % 26) + "ord").ToArray();
+			using (var site = new TestSite().Add("/", string.Join(" ", words.SelectMany((w, i) => Enumerable.Repeat(w, i + 1)))))
+			{
+				var form = Crawl(site.Root, f => Field<NumericUpDown>(f, "udDisplay").Value = 60);
+				var top = string.Concat(Enumerable.Range(0, 60).Select(i => (i + 1) + "\t" + (60 - i) + "\t" + words[59 - i] + "\n"));
+				Assert.Contains(top + "\nMETA Keyword:\n\n<META NAME=\"Keywords\" Content=\"" + words.Last() + ", ", Field<RichTextBox>(form, "rtb").Text);
+				Assert.Single(Field<ListView>(form, "lvPages").Items);
 				form.Close();
 			}
 		}
