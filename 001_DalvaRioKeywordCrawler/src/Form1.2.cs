@@ -308,7 +308,7 @@ namespace DalvaRio.KeywordCrawler
 
 					// writing
 					string sDens, sBL, sUri, sTitle, sContentType, sMatch;
-					sDens = ((wp.ContentType == "text/plain") ||(wp.ContentType == "text/html") ) ? wp.Density.ToString("P") : "-";
+					sDens = ((wp.ContentType.ToLower() == "text/plain") ||(wp.ContentType.ToLower() == "text/html") ) ? wp.Density.ToString("P") : "-";
 					sBL = wp.LinkedBy.Count.ToString();
 					sUri = wp.Url.AbsolutePath + wp.Url.Query;
 					sTitle = wp.Title;
@@ -710,7 +710,9 @@ namespace DalvaRio.KeywordCrawler
 		{
 			frmViewDetail frmvd = new frmViewDetail();
 
-			frmvd.AssignWebPage((WebPage)lvPages.SelectedItems[0].Tag);
+			// The menu shows the page under the mouse when it opened; the Detail button, the
+			// selected one.
+			frmvd.AssignWebPage((sender == miViewDetail) ? LastWP : (WebPage)lvPages.SelectedItems[0].Tag);
 			frmvd.ShowDialog();
 		}
 
@@ -849,13 +851,15 @@ namespace DalvaRio.KeywordCrawler
 						File.Delete(sfd.FileName);
 					}
 
-					FileStream f = new FileStream(sfd.FileName,FileMode.CreateNew,FileAccess.Write,FileShare.None);
-					StreamWriter w = new StreamWriter(f,Encoding.UTF8);
-					// Tabs are stripped so the saved file has line breaks but no indentation.
-					w.Write(this.rtbSiteMap.Text.Replace("\t",""));
-					w.Flush();
-					w.Close();
-					f.Close();
+					using(FileStream f = new FileStream(sfd.FileName,FileMode.CreateNew,FileAccess.Write,FileShare.None))
+					{
+						StreamWriter w = new StreamWriter(f,Encoding.UTF8);
+						// Tabs are stripped so the saved file has line breaks but no indentation.
+						w.Write(this.rtbSiteMap.Text.Replace("\t",""));
+						w.Flush();
+						w.Close();
+						f.Close();
+					}
 
 					MessageBox.Show(this,"Successfully saved " + sfd.FileName + ".","Information",MessageBoxButtons.OK,MessageBoxIcon.Information);
 				}

@@ -129,6 +129,8 @@ namespace DalvaRio.KeywordCrawler
 					{
 						Aborted(this, new ThreadAbortEventArgs(!finished));
 					}
+					// The abort goes on to the outer catch, which must not raise Aborted again.
+					finished = true;
 				}
 				catch (Exception)
 				{
@@ -140,7 +142,9 @@ namespace DalvaRio.KeywordCrawler
 						"Keyword Crawler is disalowed by robots.txt." : "Keyword Crawler est interdit d'utilisation sur ce site";
 					// Raised directly rather than through OnFatalError, so this throws if no
 					// handler is attached; either way the rethrow lands in the outer catch, which
-					// returns without raising Finish.
+					// returns without raising Finish, and, the error being reported, without
+					// raising FatalError again.
+					finished = true;
 					FatalError(this, new FatalEventArgs(err));
 					throw (new Exception(err));
 				}
@@ -201,9 +205,9 @@ namespace DalvaRio.KeywordCrawler
 					{
 						if (k.ToString()[0] != test_lettre)
 						{
-							if (KeyWordTreeView != null)
+							if (KeyWordTreeView != null && test_lettre != ' ')
 							{
-								// The first change sends the initial empty node; the last
+								// Each change sends the finished letter's node; the last
 								// letter's node is sent after the loop ends.
 								KeyWordTreeView(this, new MsgExEventArgs(TNToXml(tn), null, Color.Black));
 							}
@@ -274,8 +278,14 @@ namespace DalvaRio.KeywordCrawler
 					Aborted(this, new ThreadAbortEventArgs(!finished));
 				}
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				// An error not reported yet is reported here, so listeners are not left waiting
+				// for an end.
+				if (!finished)
+				{
+					OnFatalError(new FatalEventArgs(ex.Message));
+				}
 				// RETURN
 				return;
 			}
@@ -357,6 +367,7 @@ namespace DalvaRio.KeywordCrawler
 		// ROBOTS EVENTS
 		protected void OnFatalError(FatalEventArgs e)
 		{
+			finished = true;
 			if (FatalError != null)
 			{
 				FatalError(this, e);

@@ -325,6 +325,19 @@ namespace DalvaRio.Tests
 		}
 
 		[Fact]
+		public void UnexpectedErrorIsReportedAndTheFormIsFreed()
+		{
+			using (var site = new TestSite().Add("/", "<title>Home</title>home"))
+			{
+				var form = Start(site.Root);
+				Field<OperationThread>(form, "ot").BeginTop += (s, e) => { throw new InvalidOperationException("Broken listener"); };
+				Assert.True(Pump(() => Field<Button>(form, "bExplore").Text == "Explore"));
+				Assert.Equal("Broken listener!", Field<RichTextBox>(form, "rtb").Text);
+				form.Close();
+			}
+		}
+
+		[Fact]
 		public void PageListSortsShowsTitlesAndDetail()
 		{
 			using (var site = new TestSite()

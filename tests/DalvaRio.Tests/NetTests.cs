@@ -60,9 +60,11 @@ namespace DalvaRio.Tests
 		{
 			using (var site = new TestSite())
 			{
-				site.Add("/", "<a href=\"i.png\">i</a><a href=\"d.bin\">d</a>").Add("/d.bin", "x", "application/octet-stream");
-				var pages = NewVisitor(site, new ArrayList()).Crawl();
-				Assert.Single(pages);
+				site.Add("/", "<a href=\"i.png\">i</a><a href=\"d.bin\">d</a><a href=\"e.bin\">e</a><a href=\"f.bin\">f</a><a href=\"g.html\">g</a>").Add("/g.html", "g");
+				foreach (var bin in new[] { "/d.bin", "/e.bin", "/f.bin" }) site.Add(bin, "x", "application/octet-stream");
+				var pages = NewVisitor(site, new ArrayList()).Crawl().Cast<WebPage>();
+				// Dropped pages hold no connection, so the page after them still loads.
+				Assert.Equal(new[] { "/", "/g.html" }, pages.Where(p => !p.Error).Select(p => p.Url.AbsolutePath).OrderBy(p => p));
 			}
 			var v = new Visitor(new UriEx("http://127.0.0.1:1/"), new ArrayList(), false, false, "t", new Robots(new UriEx("http://127.0.0.1:1/")), 0f);
 			bool fatal = false;
@@ -80,7 +82,7 @@ namespace DalvaRio.Tests
 				bot.Load("Keyword Crawler");
 				Assert.False(bot.FileExists);
 
-				site.Add("/robots.txt", "User-agent: other\nDisallow: /other/\n\nUser-agent: Keyword Crawler\nDisallow: /dir/\nDisallow: /File.html\nDisallow:\n", "text/plain");
+				site.Add("/robots.txt", "User-agent: other\nDisallow: /other/\n\nUser-agent: Keyword Crawler\nDisallow: /dir/\nDisallow: /File.html\nDisallow:\n\nUser-agent: Keyword\nDisallow: /kw/\n", "text/plain");
 				bot.Load("Keyword Crawler");
 				Assert.True(bot.FileExists);
 				Assert.True(bot.IsDisallowed(new UriEx(site.Root + "dir/")));
@@ -89,6 +91,8 @@ namespace DalvaRio.Tests
 				Assert.False(bot.IsDisallowed(new UriEx(site.Root + "file.html")));
 				Assert.False(bot.IsDisallowed(new UriEx(site.Root + "other/x.html")));
 				Assert.False(bot.IsDisallowed(new UriEx(site.Root + "directory.html")));
+				// A group naming a part of the agent applies too.
+				Assert.True(bot.IsDisallowed(new UriEx(site.Root + "kw/x.html")));
 
 				site.Add("/robots.txt", "User-agent: *\nDisallow: /\n", "text/plain");
 				Assert.Throws<RobotException>(() => bot.Load("Keyword Crawler"));

@@ -39,7 +39,11 @@ namespace DalvaRio.Net {
 					return ; 
 				} 
 				fine = pos ; 
-				char c = HtmlStatement[fine] ; 
+				// Spaces between the key and '=' are stepped over first.
+				while(HtmlStatement[fine - 1] == ' '){
+					fine-- ; 
+				}
+				char c = HtmlStatement[pos] ; 
 				// Walks back from '=' to the preceding whitespace or '<' to find the key start. A
 				// key right at index 0 with no delimiter would run fine below zero.
 				while(c != ' ' && c != '<' && c != '\n' && c != '\t' && c != '\r'){ 

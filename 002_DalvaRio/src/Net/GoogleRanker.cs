@@ -272,6 +272,9 @@ namespace DalvaRio.Net {
                 } 
             } 
             catch{ 
+                if(WebPage.UseProxy) {
+                    GlobalProxySelection.Select = GlobalProxySelection.GetEmptyWebProxy() ; 
+                } 
                 // -1 marks a failed request, distinct from 0 for an unparseable reply.
                 return -1 ; 
             } 

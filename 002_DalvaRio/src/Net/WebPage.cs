@@ -6,6 +6,7 @@ using System.IO;
 using DalvaRio.Net.HtmlParser;
 using ICSharpCode.SharpZipLib;
 using ICSharpCode.SharpZipLib.GZip;
+using ICSharpCode.SharpZipLib.Zip.Compression.Streams;
 using DalvaRio.Core;
 
 namespace DalvaRio.Net
@@ -171,16 +172,21 @@ namespace DalvaRio.Net
 				// Do nothing 
 				break;	
 				default:
+					response.Close();
 					throw new WebPageException();
 			}
-			// Only gzip is unpacked here. Text is decoded with the system default encoding, not
-			// the declared charset.
+			// Gzip and deflate are unpacked here. Text is decoded with the system default encoding,
+			// not the declared charset.
 			if(response.ContentEncoding.ToLower().IndexOf("gzip")!=-1){
 				GZipInputStream gzi = new GZipInputStream(response.GetResponseStream());
 				StreamReader sr=new StreamReader(gzi,System.Text.Encoding.Default);
 				string data = sr.ReadToEnd(); 
 				sr.Close();
 				content=data;
+			}else if(response.ContentEncoding.ToLower().IndexOf("deflate")!=-1){
+				StreamReader sr=new StreamReader(new InflaterInputStream(response.GetResponseStream()),System.Text.Encoding.Default);
+				content=sr.ReadToEnd();
+				sr.Close();
 			}else{
 				StreamReader sr=new StreamReader(response.GetResponseStream(),System.Text.Encoding.Default);
 				string data = sr.ReadToEnd(); 
@@ -194,7 +200,7 @@ namespace DalvaRio.Net
 			response.Close();
 			// Only HTML is parsed. Plain text keeps its content, and the other accepted document
 			// types keep an empty string.
-			if(this.ContentType=="text/html"){
+			if(this.ContentType.ToLower()=="text/html"){
 				HtmlParserResult hpr=HtmlParser.HtmlParser.Parse(content);
 				parsedContent=hpr.ParsedContent;
 				metas=hpr.Metas;
@@ -206,7 +212,7 @@ namespace DalvaRio.Net
                 if(hpr.RobotFollow){
 					links=GetDomainLinks(request,response);
 				}
-			}else if(this.ContentType=="text/plain"){
+			}else if(this.ContentType.ToLower()=="text/plain"){
 				//Nothing to do here
 			}else{
 				content="";
@@ -246,12 +252,11 @@ namespace DalvaRio.Net
 
 			foreach(Match m in rx.Matches(this.Content)){
 				try{
-				// Substring(6) skips "href=" plus the opening quote, which assumes no spaces
-				// around '='. Fragments are removed before resolving against the final response
-				// URI.
-				string s0=m.Value.Substring(6).TrimEnd('\'','"');
+				// The regex group holds the address between the quotes. Fragments are removed before
+				// resolving against the final response URI, kept in _furl as the response is closed.
+				string s0=m.Groups[1].Value;
 				if(s0.IndexOf("#")>-1)s0=s0.Substring(0,s0.IndexOf("#"));
-				UriEx crl=CorrectUrl(new UriEx(res.ResponseUri,s0,true));
+				UriEx crl=CorrectUrl(new UriEx(_furl,s0,true));
 				bool b=ValidateUrl(ref crl);
 				if(!b)continue;
 				// A link is kept only if it is on the same site or directory as this page and not

@@ -81,9 +81,8 @@ namespace DalvaRio.Net.HtmlParser {
 				string[] dig = ls.Split(':') ; 
 				if(dig.Length > 1){
 					if(dig[0].Trim() == "user-agent"){
-						// Matches "*", or either agent string containing the other. dig[1] is not
-						// trimmed in these IndexOf checks, so leading spaces affect them.
-						if(dig[1].Trim() == "*" || dig[1].IndexOf(useragent.ToLower()) > -1 || useragent.ToLower().IndexOf(dig[1]) > -1){
+						// Matches "*", or either agent string containing the other.
+						if(dig[1].Trim() == "*" || dig[1].Trim().IndexOf(useragent.ToLower()) > -1 || useragent.ToLower().IndexOf(dig[1].Trim()) > -1){
 							IsInOurSetting = true ; 
 						} 
 						else{
@@ -96,6 +95,8 @@ namespace DalvaRio.Net.HtmlParser {
 							// stay whole.
 							string getdis = s.Substring(s.IndexOf(":")+1).Trim() ; 
 							if(getdis == "/"){
+								sr.Close() ; 
+								resp.Close() ; 
 								throw new RobotException("Keyword Crawler is disallowed by robots.txt for entire website.") ; 
 							} 
 							// An empty Disallow value allows everything and is skipped.
