@@ -41,6 +41,15 @@ namespace DalvaRio.Tests
 			File.Delete(file);
 			Assert.Equal(2, s.Items.Count);
 			Assert.Equal(23, ((Sample)s.Items[1]).Time.Hour);
+			Assert.Equal(5f, s.max);
+		}
+
+		[Fact]
+		public void EquivalentLevelWeighsEachLevelByItsDuration()
+		{
+			var s = new Samples("unused");
+			Assert.Equal(60, s.GetEquLevel(60, 1, 60, 3), 3);
+			Assert.Equal(67.40, s.GetEquLevel(70, 1, 60, 1), 2);
 		}
 
 		[Fact]
@@ -90,5 +99,6 @@ namespace DalvaRio.Tests
 			using (var about = new frmAbout("d", "t", "f", "e", "v", "1.0", "OK")) { }
 			using (var combo = new ComboBoxEx()) { }
 		}
+
 	}
 }

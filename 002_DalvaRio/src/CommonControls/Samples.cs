@@ -69,10 +69,10 @@ namespace DalvaRio.CommonControls
 						// uses en-US. A row that fails either parse is dropped by the empty catch.
 						Single value = Single.Parse(items[2]);
 						Single equValue = value;
-						min = Math.Min(min, equValue);
-						max = Math.Max(max, equValue);
 
 						Items.Add(new Sample(DateTimeEx.Parse(items[0] + " " + items[1], culture.DateTimeFormat), equValue));
+						min = Math.Min(min, equValue);
+						max = Math.Max(max, equValue);
 					}
 					catch(Exception)
 					{
@@ -119,7 +119,7 @@ namespace DalvaRio.CommonControls
 
 		public float GetEquLevel(float brutLevel1, double duration1, float brutLevel2, double duration2)
 		{
-			double leq1 = 10*Math.Log10(10*(brutLevel1/duration1)*duration1 + 10*(brutLevel2/duration2)*duration2);
+			double leq1 = 10*Math.Log10((Math.Pow(10, brutLevel1/10)*duration1 + Math.Pow(10, brutLevel2/10)*duration2)/(duration1 + duration2));
 			return (float)leq1;
 		}
 
@@ -161,15 +161,14 @@ namespace DalvaRio.CommonControls
 				{
 					try
 					{
-						min = Math.Min(min, Single.Parse(items[2]));
-						max = Math.Max(max, Single.Parse(items[2]));
-
 						DateTimeEx dt1 = DateTimeEx.ParseSpecialFR(items[0] + " " + items[1]);
 
 						if(!dt1.GetDayDate().Equals(dtx))
 							break;
 
 						Items.Add(new Sample(dt1, Single.Parse(items[2])));
+						min = Math.Min(min, Single.Parse(items[2]));
+						max = Math.Max(max, Single.Parse(items[2]));
 					}
 					catch(Exception)
 					{
@@ -244,10 +243,9 @@ namespace DalvaRio.CommonControls
 				{
 					try
 					{
+						Items.Add(new Sample(DateTimeEx.Parse(items[0] + " " + items[1], culture.DateTimeFormat), Single.Parse(items[2])));
 						min = Math.Min(min, Single.Parse(items[2]));
 						max = Math.Max(max, Single.Parse(items[2]));
-
-						Items.Add(new Sample(DateTimeEx.Parse(items[0] + " " + items[1], culture.DateTimeFormat), Single.Parse(items[2])));
 					}
 					catch(Exception)
 					{
