@@ -1,4 +1,7 @@
+using System;
 using System.Collections;
+using System.ComponentModel;
+using System.ComponentModel.Design.Serialization;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
@@ -98,6 +101,27 @@ namespace DalvaRio.Tests
 		{
 			using (var about = new frmAbout("d", "t", "f", "e", "v", "1.0", "OK")) { }
 			using (var combo = new ComboBoxEx()) { }
+		}
+
+		[Fact]
+		public void ComboBoxExItemsConvertToDesignerCode()
+		{
+			var converter = TypeDescriptor.GetConverter(typeof(ComboBoxExItem));
+			var code = (InstanceDescriptor)converter.ConvertTo(new ComboBoxExItem("a", 2), typeof(InstanceDescriptor));
+			Assert.Equal(new object[] { "a", 2 }, code.Arguments);
+		}
+
+		[Fact]
+		public void ComboBoxExRaisesSelectionChangeCommitted()
+		{
+			using (var combo = new ComboBoxEx())
+			{
+				int committed = 0;
+				combo.SelectionChangeCommitted += (s, e) => committed++;
+				// ComboBox calls this when the user picks an item from the list.
+				typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(combo, new object[] { EventArgs.Empty });
+				Assert.Equal(1, committed);
+			}
 		}
 
 	}

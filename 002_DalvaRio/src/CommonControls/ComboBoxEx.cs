@@ -277,7 +277,7 @@ namespace DalvaRio.CommonControls
 			//
 			// Draw the background, with the image icon if any and the text
 			//
-			g.FillPath(new SolidBrush(Color.White),Utils.GetRoundPath(width+1,Height-1,10));
+			using(GraphicsPath path=Utils.GetRoundPath(width+1,Height-1,10)) g.FillPath(Brushes.White,path);
 			if (img!=null) g.DrawImage(img,3,3);
 			// SelectedIndex is -1 when nothing is selected, and OnDrawItem then draws nothing.
 			DrawItemEventArgs dr=new DrawItemEventArgs(g,this.Font,new Rectangle(3,3,width-3,ItemHeight-3),SelectedIndex,DrawItemState.None,this.ForeColor,this.BackColor);
@@ -286,7 +286,7 @@ namespace DalvaRio.CommonControls
 			//
 			// Final drawing : draws back the items rect and the borders, beacuse DrawItem can overwrite them
 			//
-			g.DrawPath(new Pen(new SolidBrush(Color.Black),1),Utils.GetRoundPath(width+1,Height-1,10));
+			using(GraphicsPath path=Utils.GetRoundPath(width+1,Height-1,10)) g.DrawPath(Pens.Black,path);
 			g.SmoothingMode=SmoothingMode.HighSpeed;
 		}
 		
@@ -311,7 +311,7 @@ namespace DalvaRio.CommonControls
 			//
 			// In case of error, then return
 			//
-			if (e.Index<0 || e.Index>=items.Count) return;
+			if (e.Index<0 || e.Index>=items.Count) {format2.Dispose(); return;}
 
 			//
 			// Get the item by its index
@@ -351,7 +351,8 @@ namespace DalvaRio.CommonControls
 			// DrawBackground paints the highlight colour for selected rows, so the text is
 			// switched to white to stay readable.
 			if((e.State&DrawItemState.Selected)==0) txtcol=ForeColor;else txtcol=Color.White;
-			g.DrawString(text,Font,new SolidBrush(txtcol),txtrect,format2);
+			using(SolidBrush brush=new SolidBrush(txtcol)) g.DrawString(text,Font,brush,txtrect,format2);
+			format2.Dispose();
 		}
 
 		/// <summary>
@@ -360,7 +361,7 @@ namespace DalvaRio.CommonControls
 		/// <param name="e"></param>
 		protected override void OnPaintBackground(PaintEventArgs e)
 		{
-			e.Graphics.FillRectangle(new SolidBrush(bcolor),0,0,Width,Height);
+			using(SolidBrush brush=new SolidBrush(bcolor)) e.Graphics.FillRectangle(brush,0,0,Width,Height);
 		}
 		#endregion
 
@@ -403,6 +404,7 @@ namespace DalvaRio.CommonControls
 		/// <param name="e"></param>
 		protected override void OnSelectionChangeCommitted(EventArgs e)
 		{
+			base.OnSelectionChangeCommitted (e);
 		}
 
 		/// <summary>
@@ -448,9 +450,8 @@ namespace DalvaRio.CommonControls
 		/// </summary>
 		protected void Popup()
 		{
-			// Each click flips the state. OnDropDown is raised here only when opening.
+			// Each click flips the state. Opening the list raises DropDown.
 			DroppedDown=!DroppedDown;
-			if (DroppedDown) OnDropDown(new EventArgs());
 		}
 
 		/// <summary>
@@ -466,7 +467,9 @@ namespace DalvaRio.CommonControls
 				obj=items[i];
 				if(obj.Equals(e.oldvalue))
 				{
-					obj=e.newvalue;
+					((ComboBoxExItem)e.newvalue).imageList=images;
+					if(sItem==e.oldvalue) sItem=(ComboBoxExItem)e.newvalue;
+					Invalidate();
 					return;
 				}
 			}
@@ -500,6 +503,19 @@ namespace DalvaRio.CommonControls
 			Invalidate();
 		}
 		
+		/// <summary>
+		/// Clean up any resources being used.
+		/// </summary>
+		protected override void Dispose( bool disposing )
+		{
+			if( disposing )
+			{
+				if(components != null)
+					components.Dispose();
+			}
+			base.Dispose( disposing );
+		}
+
 		#region Component Designer generated code
 		/// <summary>
 		/// Required method for Designer support - do not modify 

@@ -246,7 +246,7 @@ namespace DalvaRio.CommonControls
 	/// Classe pour les éléments utilisables dans ComboBoxEx
 	/// </summary>
 	[Serializable]
-	[TypeConverter(typeof(ComboBoxExItemCollection))]
+	[TypeConverter(typeof(ComboBoxExItemConverter))]
 	public class ComboBoxExItem : ISerializable
 	{
 		#region Fields
@@ -395,7 +395,7 @@ namespace DalvaRio.CommonControls
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode ();
+			return val==null?0:val.GetHashCode();
 		}
 
 
