@@ -124,5 +124,14 @@ namespace DalvaRio.Tests
 			}
 		}
 
+		[Fact]
+		public void TogglePanelClosedThroughOpenReopensToItsSize()
+		{
+			var panel = new TogglePanel { Size = new Size(280, 140) };
+			panel.Open = false;
+			Assert.Equal(20, panel.Height);
+			panel.Toggle();
+			Assert.Equal(new Size(280, 140), panel.Size);
+		}
 	}
 }

@@ -41,20 +41,30 @@ namespace DalvaRio.CommonControls
             Graphics g = Graphics.FromImage(tempBitmap);
             // TitleWidth sets the clickable width. The hit area runs from x 3 to 17 + TitleWidth,
             // and from y 3 to 16.
-            TitleWidth = (int)Math.Ceiling(g.MeasureString(title, new Font(this.Font, FontStyle.Bold), Int32.MaxValue, StringFormat.GenericDefault).Width);
+            using (Font bold = new Font(this.Font, FontStyle.Bold)) TitleWidth = (int)Math.Ceiling(g.MeasureString(title, bold, Int32.MaxValue, StringFormat.GenericDefault).Width);
             g.Dispose();
             tempBitmap.Dispose();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                tPen.Dispose();
+                tBrush.Dispose();
+            }
+            base.Dispose(disposing);
         }
 
         public bool Open
         {
             set
             {
-                // Setting Open only changes the flag. Unlike Toggle, it neither resizes nor
-                // repaints.
+                // A change goes through Toggle, like a click on the title, so the open size is
+                // saved or restored and the panel repaints.
                 if (value != open)
                 {
-                    open = value;
+                    Toggle();
                 }
             }
             get
@@ -93,7 +103,7 @@ namespace DalvaRio.CommonControls
 
                     Bitmap tempBitmap = new Bitmap(10, 10);
                     Graphics g = Graphics.FromImage(tempBitmap);
-                    TitleWidth = (int)Math.Ceiling(g.MeasureString(title, new Font(this.Font, FontStyle.Bold), Int32.MaxValue, StringFormat.GenericDefault).Width);
+                    using (Font bold = new Font(this.Font, FontStyle.Bold)) TitleWidth = (int)Math.Ceiling(g.MeasureString(title, bold, Int32.MaxValue, StringFormat.GenericDefault).Width);
                     g.Dispose();
                     tempBitmap.Dispose();
 
@@ -142,17 +152,19 @@ namespace DalvaRio.CommonControls
             Region r = new Region(path);
             // Only the top 20 pixels of the rounded shape are filled. The rest of the panel keeps
             // its background and only gets the outline.
-            r.Intersect(new Region(new Rectangle(0, 0, Width, 20)));
+            r.Intersect(new Rectangle(0, 0, Width, 20));
 
             tPen.Width = 3;
             g.FillRegion(tBrush, r);
             g.DrawPath(tPen, path);					// Contour
 
             // Texte
-            g.DrawString(title, new Font(this.Font, FontStyle.Bold), SystemBrushes.Window, 17, 3);
+            using (Font bold = new Font(this.Font, FontStyle.Bold)) g.DrawString(title, bold, SystemBrushes.Window, 17, 3);
 
             // Puces visible et non visible
             DrawTri(g);
+            r.Dispose();
+            path.Dispose();
         }
 
         /// <summary>
@@ -161,9 +173,9 @@ namespace DalvaRio.CommonControls
         /// </summary>
         private void DrawTri(Graphics g)
         {
-            Pen DarkPen = new Pen(new SolidBrush(Color.FromArgb(159, 159, 159)));		// Ombre	(R159 V159 B159)
-            Pen LightPen = new Pen(new SolidBrush(Color.FromArgb(199, 199, 199)));		// Lumi	re	(R199 V199 B199)
-            Pen NormalPen = new Pen(new SolidBrush(Color.FromArgb(117, 117, 117)));		// Lumi	re	(R117 V117 B117)
+            Pen DarkPen = new Pen(Color.FromArgb(159, 159, 159));		// Ombre	(R159 V159 B159)
+            Pen LightPen = new Pen(Color.FromArgb(199, 199, 199));		// Lumi	re	(R199 V199 B199)
+            Pen NormalPen = new Pen(Color.FromArgb(117, 117, 117));		// Lumi	re	(R117 V117 B117)
 
             if (open)
             {							// Si Tri visible
@@ -210,6 +222,9 @@ namespace DalvaRio.CommonControls
                 g.DrawLine(LightPen, new Point(6, 4), new Point(10, 8));
                 g.DrawLine(NormalPen, new Point(6, 15), new Point(11, 10));
             }
+            DarkPen.Dispose();
+            LightPen.Dispose();
+            NormalPen.Dispose();
         }
 
         protected override void OnClick(EventArgs e)
