@@ -64,7 +64,6 @@ namespace DalvaRio.CommonControls
 			{
 				System.Diagnostics.Trace.WriteLine("TextChanged");
 				base.Text = value;
-				OnTextChanged(new EventArgs());			
 				this.Refresh();
 			}
 		}	
@@ -94,10 +93,13 @@ namespace DalvaRio.CommonControls
 			e.Graphics.FillRectangle(lgb, 0, 0, Width, Height);
 			// Text starts 10 pixels from the left and is centred vertically; a height of 16 with a
 			// font height of 13 puts it at y 1.5.
-			e.Graphics.DrawString(this.Text, this.Font, new SolidBrush(this.ForeColor), 10, (Height - Font.Height) / 2f , new StringFormat(StringFormatFlags.NoWrap));
+			using (SolidBrush brush = new SolidBrush(this.ForeColor))
+			using (StringFormat format = new StringFormat(StringFormatFlags.NoWrap))
+				e.Graphics.DrawString(this.Text, this.Font, brush, 10, (Height - Font.Height) / 2f , format);
 
 			// Width - 1 and Height - 1 keep the one-pixel border inside the client area.
-			e.Graphics.DrawRectangle(new Pen(new SolidBrush(this.BorderColor)), 0, 0, Width - 1, Height -1);
+			using (Pen pen = new Pen(this.BorderColor))
+				e.Graphics.DrawRectangle(pen, 0, 0, Width - 1, Height -1);
 		}
 
 		protected override void OnTextChanged(EventArgs e)
@@ -138,6 +140,8 @@ namespace DalvaRio.CommonControls
 			{
 				// Angle 0 gives a horizontal gradient, with StartColor at the left edge and
 				// EndColor at the right.
+				if (lgb != null)
+					lgb.Dispose();
 				lgb = new LinearGradientBrush(new Rectangle(0,0,this.Width, this.Height), 
 					scolor, ecolor, 0.0f, false);
 			}

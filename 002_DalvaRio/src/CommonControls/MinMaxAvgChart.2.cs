@@ -20,7 +20,7 @@ namespace DalvaRio.CommonControls
 			// A gradient brush cannot be built on an empty rectangle.
 			if(Width > 0 && Height > 0)
 			{
-				float angle = (float)Math.Atan(Size.Height / Size.Width);
+				float angle = (float)(Math.Atan((float)Size.Height / Size.Width) * 180 / Math.PI);
 				BackBrush = new LinearGradientBrush(
 					new Rectangle(0,0,Width,Height), BackColor, backcolor2, angle, false);
 			}

@@ -146,9 +146,8 @@ namespace DalvaRio.CommonControls
 					backcolor2 = value;
 					if(Size.Width > 0)
 					{
-						// Height / Width is integer division, so a 150 by 300 control gives 0 and
-						// an angle of 0.
-						float angle = (float)Math.Atan(Size.Height / Size.Width);
+						// The diagonal angle, converted from radians to degrees for the brush.
+						float angle = (float)(Math.Atan((float)Size.Height / Size.Width) * 180 / Math.PI);
 						BackBrush = new LinearGradientBrush(
 							new Rectangle(0,0,Width,Height), 
 							BackColor, backcolor2, angle, false);
@@ -167,6 +166,8 @@ namespace DalvaRio.CommonControls
 			set 
 			{ 
 				primarylinecolor = value;
+				if(init) primarypen.Color = value;
+				if(init) this.Invalidate();
 			}
 		}
 
@@ -444,7 +445,7 @@ namespace DalvaRio.CommonControls
 		{
 			if(Size.Width > 0)
 			{
-			float angle = (float)Math.Atan(Size.Height / Size.Width);
+			float angle = (float)(Math.Atan((float)Size.Height / Size.Width) * 180 / Math.PI);
 			BackBrush = new LinearGradientBrush(
 				new Rectangle(0,0, Width,Height), BackColor, backcolor2, angle, false );
 			}

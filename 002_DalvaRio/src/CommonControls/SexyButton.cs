@@ -145,8 +145,9 @@ namespace DalvaRio.CommonControls
 			{
 				borderc = value;
 
-				// Brush and pen are rebuilt from the new color; the old ones are replaced without
-				// being disposed.
+				// Brush and pen are rebuilt from the new color; the old ones are disposed.
+				bPen.Dispose();
+				bBrush.Dispose();
 				bBrush = new SolidBrush(borderc);
 				bPen = new Pen(bBrush, 1);
 
@@ -315,11 +316,11 @@ namespace DalvaRio.CommonControls
 				case GradientType.None :
 					if (Enabled)
 					{
-						g.FillRegion(new SolidBrush(intc), RoundReg);
+						using (SolidBrush fill = new SolidBrush(intc)) g.FillRegion(fill, RoundReg);
 					}
 					else
 					{
-						g.FillRegion(new SolidBrush(System.Drawing.SystemColors.ControlDark), RoundReg);
+						g.FillRegion(System.Drawing.SystemBrushes.ControlDark, RoundReg);
 					}
 					break;
 			}
@@ -332,11 +333,13 @@ namespace DalvaRio.CommonControls
 				{
 					System.Drawing.SolidBrush hover = new System.Drawing.SolidBrush(Color.FromArgb(120, hoverc));
 					g.FillRegion(hover, RoundReg);
+					hover.Dispose();
 				}
 				else if(MouseOn)
 				{
 					System.Drawing.SolidBrush hover = new System.Drawing.SolidBrush(Color.FromArgb(60, hoverc));
 					g.FillRegion(hover, RoundReg);
+					hover.Dispose();
 				}
 			}
 
@@ -368,9 +371,11 @@ namespace DalvaRio.CommonControls
 			{
 				pt = new System.Drawing.PointF(pt.X + 1, pt.Y + 1);				
 			}
-			g.DrawString(Text, Font, new SolidBrush(Enabled?ForeColor:System.Drawing.SystemColors.ControlDarkDark), pt);
+			using (SolidBrush textBrush = new SolidBrush(Enabled?ForeColor:System.Drawing.SystemColors.ControlDarkDark)) g.DrawString(Text, Font, textBrush, pt);
 
-			g.DrawPath(Enabled?bPen:new System.Drawing.Pen(new SolidBrush(System.Drawing.SystemColors.ControlDarkDark)), Path);
+			g.DrawPath(Enabled?bPen:System.Drawing.SystemPens.ControlDarkDark, Path);
+			RoundReg.Dispose();
+			Path.Dispose();
 		}
 
 		protected override void OnResize(EventArgs e)
@@ -603,6 +608,13 @@ namespace DalvaRio.CommonControls
 		{
 			// The disabled brush ignores the chosen colors and uses the system colors, keeping
 			// only the angle.
+			if (lBrush != null)
+			{
+				lBrush.Dispose();
+				lBrushDis.Dispose();
+				lb1.Dispose();
+				lb2.Dispose();
+			}
 			lBrush = new System.Drawing.Drawing2D.LinearGradientBrush(new Rectangle(0,0,Width,Height), intc, finalc, (float)ga, false);
 			lBrushDis = new System.Drawing.Drawing2D.LinearGradientBrush(new Rectangle(0,0,Width,Height), System.Drawing.SystemColors.Window, System.Drawing.SystemColors.Control, (float)ga, false);
 			// lb1 and lb2 are two half-width mirrored gradients that overlap by one pixel at the

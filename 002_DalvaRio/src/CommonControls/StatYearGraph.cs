@@ -112,7 +112,7 @@ namespace DalvaRio.CommonControls
 		protected override void OnPaintBackground(PaintEventArgs e)
 		{
 			e.Graphics.FillRectangle(BackBrush, 0, 0, Width, Height);
-			e.Graphics.DrawRectangle(new System.Drawing.Pen(new System.Drawing.SolidBrush(this.ForeColor)), 0, 0, this.Width-1, this.Height-1);
+			using (System.Drawing.Pen pen = new System.Drawing.Pen(this.ForeColor)) e.Graphics.DrawRectangle(pen, 0, 0, this.Width-1, this.Height-1);
 		}
 		
 		protected override void OnPaint(PaintEventArgs e)
@@ -122,8 +122,8 @@ namespace DalvaRio.CommonControls
 			g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
 			SolidBrush trace = new SolidBrush(TraceColor);
 			Pen tpen = new Pen(trace);
-			Pen transpen = new Pen(new SolidBrush(System.Drawing.Color.FromArgb(128, TraceColor)));
-			Pen bkpen = new Pen(new SolidBrush(System.Drawing.SystemColors.ControlLight)); 
+			Pen transpen = new Pen(System.Drawing.Color.FromArgb(128, TraceColor));
+			Pen bkpen = new Pen(System.Drawing.SystemColors.ControlLight); 
 			SolidBrush text = new SolidBrush(ForeColor);
 			Pen shpen = new Pen(text);
 
@@ -148,6 +148,9 @@ namespace DalvaRio.CommonControls
 				xpos += ysampsteps;
 			}
 
+			// A zero maximum is replaced by 100 so the divisions below never divide by zero, which
+			// leaves their own maxval == 0 checks unreachable.
+			maxval = (maxval == 0?100:maxval);
 			float ypos = 20;
 
 			float ystep = (this.Height - 40f)/5;
@@ -167,9 +170,6 @@ namespace DalvaRio.CommonControls
 			SampleInfo prev = (SampleInfo)Values[0];
 			xpos = 20+ g.MeasureString(BottomTitle, Font).Width;
 
-			// A zero maximum is replaced by 100 so the divisions below never divide by zero, which
-			// leaves their own maxval == 0 checks unreachable.
-			maxval = (maxval == 0?100:maxval);
 			int s = Values.Length;
 			int w = this.Width - 20 - (int)xpos;
 			// m is the number of samples per pixel: below 1 every sample gets its own line
@@ -194,13 +194,13 @@ namespace DalvaRio.CommonControls
 				int curIndex = 0;
 				for (int j = 0 ; j < w ; j ++)
 				{
-					// Index of the last sample covered by column j, e.g. with 365 samples over 240
-					// px (m ≈ 1.52), column 0 ends at sample 2.
+					// Index just past the last sample covered by column j, e.g. with 365 samples over
+					// 240 px (m ≈ 1.52), column 0 ends before sample 2.
 					curIndex = (int)Math.Round((double)(j+1)*(double)m);
 
-					if (curIndex > Values.Length -1)
+					if (curIndex > Values.Length)
 					{
-						curIndex = Values.Length -1;
+						curIndex = Values.Length;
 					}
 
 					// A column that adds no new sample is skipped but still moves x by one pixel.
@@ -240,6 +240,13 @@ namespace DalvaRio.CommonControls
 				}
 			}
 
+			f.Dispose();
+			shpen.Dispose();
+			text.Dispose();
+			bkpen.Dispose();
+			transpen.Dispose();
+			tpen.Dispose();
+			trace.Dispose();
 			base.OnPaint (e);
 		}
 
@@ -249,6 +256,8 @@ namespace DalvaRio.CommonControls
 			// Converts the diagonal angle from radians to degrees so the background gradient runs
 			// corner to corner.
 			ag = (float)((ag * 180)/3.1415926);
+			if (BackBrush != null)
+				BackBrush.Dispose();
 			BackBrush = new System.Drawing.Drawing2D.LinearGradientBrush (new System.Drawing.Rectangle (new System.Drawing.Point (0,0), this.Size), this.BackColor, this.BackColor2, ag);			
 		}
     }
