@@ -1,4 +1,7 @@
+using System;
 using System.Collections;
+using System.ComponentModel;
+using System.ComponentModel.Design.Serialization;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
@@ -41,6 +44,15 @@ namespace DalvaRio.Tests
 			File.Delete(file);
 			Assert.Equal(2, s.Items.Count);
 			Assert.Equal(23, ((Sample)s.Items[1]).Time.Hour);
+			Assert.Equal(5f, s.max);
+		}
+
+		[Fact]
+		public void EquivalentLevelWeighsEachLevelByItsDuration()
+		{
+			var s = new Samples("unused");
+			Assert.Equal(60, s.GetEquLevel(60, 1, 60, 3), 3);
+			Assert.Equal(67.40, s.GetEquLevel(70, 1, 60, 1), 2);
 		}
 
 		[Fact]
@@ -89,6 +101,37 @@ namespace DalvaRio.Tests
 		{
 			using (var about = new frmAbout("d", "t", "f", "e", "v", "1.0", "OK")) { }
 			using (var combo = new ComboBoxEx()) { }
+		}
+
+		[Fact]
+		public void ComboBoxExItemsConvertToDesignerCode()
+		{
+			var converter = TypeDescriptor.GetConverter(typeof(ComboBoxExItem));
+			var code = (InstanceDescriptor)converter.ConvertTo(new ComboBoxExItem("a", 2), typeof(InstanceDescriptor));
+			Assert.Equal(new object[] { "a", 2 }, code.Arguments);
+		}
+
+		[Fact]
+		public void ComboBoxExRaisesSelectionChangeCommitted()
+		{
+			using (var combo = new ComboBoxEx())
+			{
+				int committed = 0;
+				combo.SelectionChangeCommitted += (s, e) => committed++;
+				// ComboBox calls this when the user picks an item from the list.
+				typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(combo, new object[] { EventArgs.Empty });
+				Assert.Equal(1, committed);
+			}
+		}
+
+		[Fact]
+		public void TogglePanelClosedThroughOpenReopensToItsSize()
+		{
+			var panel = new TogglePanel { Size = new Size(280, 140) };
+			panel.Open = false;
+			Assert.Equal(20, panel.Height);
+			panel.Toggle();
+			Assert.Equal(new Size(280, 140), panel.Size);
 		}
 	}
 }
