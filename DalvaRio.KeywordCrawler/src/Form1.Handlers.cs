@@ -158,7 +158,7 @@ namespace DalvaRio.KeywordCrawler
 
 		private void ot_CrawlStep(object sender, CrawlEventArgs e)
 		{
-			c++;
+			visitedPages++;
 			lblState.Text = e.Uri;
 		}
 
@@ -222,8 +222,7 @@ namespace DalvaRio.KeywordCrawler
 		{
 			// Posts ot_Finished onto the form's thread through BeginInvoke, which queues the call
 			// without blocking the sender.
-			OperationThreadFinished ottf = new OperationThreadFinished(this.ot_Finished);
-			this.BeginInvoke(ottf);
+			this.BeginInvoke(new OperationThreadFinished(this.ot_Finished));
 		}
 		
 		private void ot_Finished()
@@ -522,9 +521,9 @@ namespace DalvaRio.KeywordCrawler
 			xd.XmlResolver = null;
 			xd.LoadXml(xmlstr);
 
-			// Expects an element "blabla" with a "text" attribute, and a "text" attribute on each
+			// Expects an element "letter" with a "text" attribute, and a "text" attribute on each
 			// child. Returns null when there is no such element.
-			XmlNodeList nl = xd.GetElementsByTagName("blabla","");
+			XmlNodeList nl = xd.GetElementsByTagName("letter","");
 
 			if(nl.Count > 0)
 			{
@@ -652,7 +651,7 @@ namespace DalvaRio.KeywordCrawler
 			{
 				string gp = grt.GetGooglePage(((WebPage)lvi.Tag).Url);
 
-				lvi.SubItems[4].Text = grt.PageResults[gp].ToString();
+				lvi.SubItems[COL_PAGERANK].Text = grt.PageResults[gp].ToString();
 			}
 			lblState.Text = "Finish!";
 			this.lvPages.Enabled = true;
@@ -671,7 +670,7 @@ namespace DalvaRio.KeywordCrawler
 			lblState.Text = e.Msg;
 		}
 
-		private void textBox2_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
+		private void txtProxyPort_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
 			// Accepts only digits and control keys such as Backspace.
 			if(!Char.IsDigit(e.KeyChar) && !Char.IsControl(e.KeyChar))
@@ -760,20 +759,20 @@ namespace DalvaRio.KeywordCrawler
 			// the rank thread is done.
 			if(grt == null || !grt.Running)
 			{
-				string xmlns = "<?xml version=\"1.0\" encoding=\"";
-				xmlns += "UTF-8";
-				xmlns += "\"?>\r\n";
-				xmlns += "<urlset xmlns=\"http://www.google.com/schemas/sitemap/0.84\">\r\n";
+				string siteMap = "<?xml version=\"1.0\" encoding=\"";
+				siteMap += "UTF-8";
+				siteMap += "\"?>\r\n";
+				siteMap += "<urlset xmlns=\"http://www.google.com/schemas/sitemap/0.84\">\r\n";
 		
 				// get maxpoint
 				int iMaxPoint = 0;
 				foreach(ListViewItem lvi in lvPages.Items)
 				{
-					if(lvi.SubItems[4].Text != "")
+					if(lvi.SubItems[COL_PAGERANK].Text != "")
 					{
 						// The highest rank found is the scale for every priority. When it is 0,
 						// the manual priority is used.
-						iMaxPoint = (int)Math.Max(iMaxPoint,Convert.ToInt32(lvi.SubItems[4].Text));
+						iMaxPoint = Math.Max(iMaxPoint,Convert.ToInt32(lvi.SubItems[COL_PAGERANK].Text));
 					}
 				}
 
@@ -784,17 +783,17 @@ namespace DalvaRio.KeywordCrawler
 				{
 					wp = (WebPage)lvi.Tag;
 
-					xmlns += "\t<url>\r\n";
+					siteMap += "\t<url>\r\n";
 					// '&' is escaped first so that the entities added after it are not escaped
 					// again.
-					xmlns += "\t\t<loc>" + wp.Url.AbsoluteUri.Replace("&","&amp;").Replace("'","&apos;").Replace("\"","&quot;").Replace(">","&gt;").Replace("<","&lt;") + "</loc>\r\n";
-					xmlns += "\t\t<changefreq>" + cmbChange.SelectedItem.ToString() + "</changefreq>\r\n";
-					if(chkUsePageRank.Checked && lvi.SubItems[4].Text != "" && iMaxPoint > 0)
+					siteMap += "\t\t<loc>" + wp.Url.AbsoluteUri.Replace("&","&amp;").Replace("'","&apos;").Replace("\"","&quot;").Replace(">","&gt;").Replace("<","&lt;") + "</loc>\r\n";
+					siteMap += "\t\t<changefreq>" + cmbChange.SelectedItem.ToString() + "</changefreq>\r\n";
+					if(chkUsePageRank.Checked && lvi.SubItems[COL_PAGERANK].Text != "" && iMaxPoint > 0)
 					{
-						page = Convert.ToInt32(lvi.SubItems[4].Text);
+						page = Convert.ToInt32(lvi.SubItems[COL_PAGERANK].Text);
 						if(page == iMaxPoint)
 						{
-							xmlns += "\t\t<priority>1.0</priority>\r\n";
+							siteMap += "\t\t<priority>1.0</priority>\r\n";
 						}
 						else
 						{	
@@ -804,12 +803,12 @@ namespace DalvaRio.KeywordCrawler
 								// For example, rank 2 with a maximum of 6 gives (2*9/6 + 1)/10 =
 								// 0.4. The top page is handled separately as 1.0, and rank 0 as
 								// 0.1.
-								float fn = ((float)(((float)page*9)/(float)iMaxPoint) + 1)/10;					
-								xmlns += "\t\t<priority>" + fn.ToString("N1") + "</priority>\r\n";
+								float fn = ((float)page*9/iMaxPoint + 1)/10;					
+								siteMap += "\t\t<priority>" + fn.ToString("N1") + "</priority>\r\n";
 							}
 							else
 							{
-								xmlns += "\t\t<priority>0.1</priority>\r\n";
+								siteMap += "\t\t<priority>0.1</priority>\r\n";
 							}
 						}
 					}
@@ -817,16 +816,16 @@ namespace DalvaRio.KeywordCrawler
 					{
 						// The spin value is in tenths, for example 5 gives 0.5.
 						fManualPriority = ((float)udPriority.Value)/10;
-						xmlns += "\t\t<priority>" + fManualPriority.ToString("N1") + "</priority>\r\n";
+						siteMap += "\t\t<priority>" + fManualPriority.ToString("N1") + "</priority>\r\n";
 					}
 
-					xmlns += "\t</url>\r\n";
+					siteMap += "\t</url>\r\n";
 				
 				}
 
-				xmlns += "</urlset>\r\n";
+				siteMap += "</urlset>\r\n";
 
-				rtbSiteMap.Text = xmlns;
+				rtbSiteMap.Text = siteMap;
 			}
 			else
 			{

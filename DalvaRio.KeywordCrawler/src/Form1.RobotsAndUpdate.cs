@@ -64,7 +64,7 @@ namespace DalvaRio.KeywordCrawler
 			Thread.Sleep(500);
 		}
 
-		private void button1_Click_1(object sender, System.EventArgs e)
+		private void bCheckUpdate_Click(object sender, System.EventArgs e)
 		{
 			WebUpdateManager wum=new WebUpdateManager(WUM_KEY, WUM_VER);
 			string msg="";

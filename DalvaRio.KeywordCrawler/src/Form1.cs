@@ -96,7 +96,7 @@ namespace DalvaRio.KeywordCrawler
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.Label label15;
 		private System.Windows.Forms.NumericUpDown udDelay;
-		private System.Windows.Forms.Button button1;
+		private System.Windows.Forms.Button bCheckUpdate;
 		/// <summary>
 		/// Required designer variable.
 		/// </summary>
@@ -119,7 +119,7 @@ namespace DalvaRio.KeywordCrawler
 			// The sorter is attached only after InitializeComponent has created lvPages, and it
 			// starts by sorting on column 0.
 			lvPages.ListViewItemSorter = new ListViewItemComparer(0,ref lvPages);
-			((Button)bExplore).Tag = true;
+			bExplore.Tag = true;
 			// Settings are kept per user under HKEY_CURRENT_USER, with REG_PATH as the subkey.
 			regMan = new RegManager(RegistryRoot.CurrentUser);
 			// This string must match an entry in cmbChange's items exactly, or "weekly" will not
@@ -224,7 +224,7 @@ namespace DalvaRio.KeywordCrawler
 			this.linkLabel1 = new System.Windows.Forms.LinkLabel();
 			this.label8 = new System.Windows.Forms.Label();
 			this.linkLabel2 = new System.Windows.Forms.LinkLabel();
-			this.button1 = new System.Windows.Forms.Button();
+			this.bCheckUpdate = new System.Windows.Forms.Button();
 			this.panel2 = new System.Windows.Forms.Panel();
 			this.label6 = new System.Windows.Forms.Label();
 			this.lblState = new System.Windows.Forms.Label();
@@ -883,7 +883,7 @@ namespace DalvaRio.KeywordCrawler
 			this.txtProxyPort.Size = new System.Drawing.Size(56, 20);
 			this.txtProxyPort.TabIndex = 4;
 			this.txtProxyPort.Text = "";
-			this.txtProxyPort.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBox2_KeyPress);
+			this.txtProxyPort.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtProxyPort_KeyPress);
 			// 
 			// tabPage3
 			// 
@@ -936,7 +936,7 @@ namespace DalvaRio.KeywordCrawler
 			this.tabAbout.Controls.Add(this.linkLabel1);
 			this.tabAbout.Controls.Add(this.label8);
 			this.tabAbout.Controls.Add(this.linkLabel2);
-			this.tabAbout.Controls.Add(this.button1);
+			this.tabAbout.Controls.Add(this.bCheckUpdate);
 			this.tabAbout.Location = new System.Drawing.Point(4, 22);
 			this.tabAbout.Name = "tabAbout";
 			this.tabAbout.Size = new System.Drawing.Size(776, 511);
@@ -1021,15 +1021,15 @@ namespace DalvaRio.KeywordCrawler
 			this.linkLabel2.Text = "http://www.crawler-vendor.example/keywordcrawler";
 			this.linkLabel2.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel1_LinkClicked);
 			// 
-			// button1
+			// bCheckUpdate
 			// 
-			this.button1.BackColor = System.Drawing.SystemColors.Control;
-			this.button1.Location = new System.Drawing.Point(80, 200);
-			this.button1.Name = "button1";
-			this.button1.Size = new System.Drawing.Size(128, 24);
-			this.button1.TabIndex = 9;
-			this.button1.Text = "Check for update";
-			this.button1.Click += new System.EventHandler(this.button1_Click_1);
+			this.bCheckUpdate.BackColor = System.Drawing.SystemColors.Control;
+			this.bCheckUpdate.Location = new System.Drawing.Point(80, 200);
+			this.bCheckUpdate.Name = "bCheckUpdate";
+			this.bCheckUpdate.Size = new System.Drawing.Size(128, 24);
+			this.bCheckUpdate.TabIndex = 9;
+			this.bCheckUpdate.Text = "Check for update";
+			this.bCheckUpdate.Click += new System.EventHandler(this.bCheckUpdate_Click);
 			// 
 			// panel2
 			// 
@@ -1113,7 +1113,7 @@ namespace DalvaRio.KeywordCrawler
 		}
 		#endregion
 
-		private int c = 0;
+		private int visitedPages = 0;
 		WebPage LastWP = null;
 
 		#region delegates

@@ -54,18 +54,15 @@ namespace DalvaRio.KeywordCrawler
             }
             else
             {
-                int t = col;
-                switch (t)
+                switch (col)
                 {
                     case 1:
-                    case 4:
+                    case Form1.COL_PAGERANK:
                         // Throws FormatException if a non-empty cell in these columns is not an
                         // integer.
-                        t = int.Parse(firstvalue);
-
-                        returnVal = t.CompareTo(int.Parse(secondvalue));
+                        returnVal = int.Parse(firstvalue).CompareTo(int.Parse(secondvalue));
                         break;
-                    case 2:
+                    case Form1.COL_DENSITY:
                         // Drops the last two characters before parsing, so values here must end in
                         // a two-character suffix; parsing uses the current culture.
                         returnVal = float.Parse(firstvalue.Substring(0, firstvalue.Length - 2)).CompareTo(float.Parse(secondvalue.Substring(0, secondvalue.Length - 2)));

@@ -40,7 +40,7 @@ namespace DalvaRio.KeywordCrawler
 			this.MinKWLength = MinKWLength;
 			this.BaseFont = baseFont;
 			this.StartingUrl = WebPage.CorrectUrl(StartingUrl);
-			this.t = new Thread(new ThreadStart(this.tm));
+			this.t = new Thread(new ThreadStart(this.Run));
        		this.t.Priority = ThreadPriority.Lowest;
 			this.t.Name = "KWC_Operation_Thread";
 
@@ -83,7 +83,7 @@ namespace DalvaRio.KeywordCrawler
 			XmlDocument doc = new XmlDocument();
 
 			doc.AppendChild( doc.CreateXmlDeclaration("1.0", System.Text.Encoding.Default.WebName, ""));
-			XmlElement root = doc.CreateElement("", "blabla", "");
+			XmlElement root = doc.CreateElement("", "letter", "");
 			XmlAttribute att = doc.CreateAttribute("", "text", "");
 			att.Value = tn.Text;
 			root.Attributes.Append(att);
@@ -91,7 +91,7 @@ namespace DalvaRio.KeywordCrawler
 			// LEVEL 1
 			foreach (TreeNode i in tn.Nodes)
 			{
-				node = doc.CreateElement("", "subblabla", "");
+				node = doc.CreateElement("", "keyword", "");
 				att = doc.CreateAttribute("", "text", "");
 				att.Value = i.Text;
 				node.Attributes.Append(att);
@@ -102,7 +102,7 @@ namespace DalvaRio.KeywordCrawler
 			return doc.OuterXml;
 		}
 
-		private void tm()
+		private void Run()
 		{
 			try
 			{
@@ -314,7 +314,7 @@ namespace DalvaRio.KeywordCrawler
 
 		/// <summary>
 		/// Throwing here lets the exception propagate out of the visitor's crawl to the outer catch
-		/// in tm, ending the operation.
+		/// in Run, ending the operation.
 		/// </summary>
 		private void v_FatalError(object sender, FatalEventArgs e)
 		{

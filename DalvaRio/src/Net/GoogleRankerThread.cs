@@ -40,7 +40,7 @@ namespace DalvaRio.Net {
 					this.Results.Add(url , -1) ; 
 				}
 			}
-			this.t = new Thread(new ThreadStart(this.tm)) ; 
+			this.t = new Thread(new ThreadStart(this.Run)) ; 
 			this.t.Name = "GoogleRankerThread" ; 
 			this.t.Priority = ThreadPriority.Lowest ; 
 		} 
@@ -98,7 +98,7 @@ namespace DalvaRio.Net {
 		/// <summary>
 		/// Ciclo principale
 		/// </summary>
-		private void tm() {
+		private void Run() {
 			try{
 
 				GoogleRanker r ; 
