@@ -24,15 +24,15 @@ namespace DalvaRio.CommonControls
 			if(msg.Msg == WM_SIZE)
 			{
 				// For WM_SIZE, WParam holds the kind of resize; any other value raises no event.
-				if(((IntPtr)msg.WParam).ToInt32() == SIZE_MINIMIZED)
+				if(msg.WParam.ToInt32() == SIZE_MINIMIZED)
 				{
 					OnMinimized(EventArgs.Empty);
 				}
-				else if(((IntPtr)msg.WParam).ToInt32() == SIZE_MAXIMIZED)
+				else if(msg.WParam.ToInt32() == SIZE_MAXIMIZED)
 				{
 					OnMaximized(EventArgs.Empty);
 				}
-				else if(((IntPtr)msg.WParam).ToInt32() == SIZE_RESTORED)
+				else if(msg.WParam.ToInt32() == SIZE_RESTORED)
 				{
 					OnRestored(EventArgs.Empty);
 				}

@@ -68,11 +68,10 @@ namespace DalvaRio.CommonControls
 						// The value is parsed with the thread's current culture, while the date
 						// uses en-US. A row that fails either parse is dropped by the empty catch.
 						Single value = Single.Parse(items[2]);
-						Single equValue = value;
 
-						Items.Add(new Sample(DateTimeEx.Parse(items[0] + " " + items[1], culture.DateTimeFormat), equValue));
-						min = Math.Min(min, equValue);
-						max = Math.Max(max, equValue);
+						Items.Add(new Sample(DateTimeEx.Parse(items[0] + " " + items[1], culture.DateTimeFormat), value));
+						min = Math.Min(min, value);
+						max = Math.Max(max, value);
 					}
 					catch(Exception)
 					{

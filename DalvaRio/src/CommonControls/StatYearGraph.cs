@@ -167,14 +167,14 @@ namespace DalvaRio.CommonControls
 				ypos += ystep;
 			}
 
-			SampleInfo prev = (SampleInfo)Values[0];
+			SampleInfo prev = Values[0];
 			xpos = 20+ g.MeasureString(BottomTitle, Font).Width;
 
 			int s = Values.Length;
 			int w = this.Width - 20 - (int)xpos;
 			// m is the number of samples per pixel: below 1 every sample gets its own line
 			// segment, otherwise samples are grouped per pixel column.
-			float m = (float)s / (float)w;
+			float m = (float)s / w;
 
 			if (m < 1)
 			{
@@ -185,7 +185,7 @@ namespace DalvaRio.CommonControls
 					
 					g.DrawLine(tpen, xpos, prva, xpos + xstep, curva);
 					xpos += xstep;
-					prev = (SampleInfo)Values[i];
+					prev = Values[i];
 				}
 			}
 			else
@@ -255,7 +255,7 @@ namespace DalvaRio.CommonControls
 			float ag = (float)Math.Atan((float)(this.Size.Height)/(this.Size.Width));
 			// Converts the diagonal angle from radians to degrees so the background gradient runs
 			// corner to corner.
-			ag = (float)((ag * 180)/3.1415926);
+			ag = (float)((ag * 180)/Math.PI);
 			if (BackBrush != null)
 				BackBrush.Dispose();
 			BackBrush = new System.Drawing.Drawing2D.LinearGradientBrush (new System.Drawing.Rectangle (new System.Drawing.Point (0,0), this.Size), this.BackColor, this.BackColor2, ag);			

@@ -13,7 +13,7 @@ namespace DalvaRio.CommonControls
     public class TogglePanel : Panel
     {
         private bool open = true;														// True si ouvert 
-        private string title = "Title";													// Titre encadr	
+        private string title = "Title";													// Titre encadré
         private System.Drawing.SolidBrush tBrush;
         private Pen tPen;
         private Color tColor;
@@ -22,7 +22,7 @@ namespace DalvaRio.CommonControls
 
         public TogglePanel()
         {
-            // P	rparation
+            // Préparation
             SetStyle(ControlStyles.ResizeRedraw, true);
             // All painting happens in OnPaint with double buffering so the rounded outline does
             // not flicker. ResizeRedraw repaints it whenever the size changes.
@@ -174,8 +174,8 @@ namespace DalvaRio.CommonControls
         private void DrawTri(Graphics g)
         {
             Pen DarkPen = new Pen(Color.FromArgb(159, 159, 159));		// Ombre	(R159 V159 B159)
-            Pen LightPen = new Pen(Color.FromArgb(199, 199, 199));		// Lumi	re	(R199 V199 B199)
-            Pen NormalPen = new Pen(Color.FromArgb(117, 117, 117));		// Lumi	re	(R117 V117 B117)
+            Pen LightPen = new Pen(Color.FromArgb(199, 199, 199));		// Lumière	(R199 V199 B199)
+            Pen NormalPen = new Pen(Color.FromArgb(117, 117, 117));		// Lumière	(R117 V117 B117)
 
             if (open)
             {							// Si Tri visible

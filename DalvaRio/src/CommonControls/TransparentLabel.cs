@@ -8,7 +8,7 @@ namespace DalvaRio.CommonControls
     /// </summary>
     public class TransparentLabel : Label
     { 
-        private const int PARAM_STYLE_VARIABLE_OPACITY = 32;
+        private const int WS_EX_TRANSPARENT = 32;
 		
         public TransparentLabel()
         {
@@ -32,7 +32,7 @@ namespace DalvaRio.CommonControls
                 CreateParams cp = base.CreateParams;
                 // This style bit takes effect only when the window handle is created, which is why
                 // OnMove recreates the handle.
-                cp.ExStyle |= PARAM_STYLE_VARIABLE_OPACITY;
+                cp.ExStyle |= WS_EX_TRANSPARENT;
                 return cp;
             }
         }

@@ -12,32 +12,32 @@ namespace DalvaRio.CommonControls
 		/// <summary>
 		/// Get a round edges <see cref="GraphicsPath"/>
 		/// </summary>
-		/// <param name="Width2">Width of the <see cref="GraphicsPath"/></param>
-		/// <param name="Height2">Height of the <see cref="GraphicsPath"/></param>
+		/// <param name="width">Width of the <see cref="GraphicsPath"/></param>
+		/// <param name="height">Height of the <see cref="GraphicsPath"/></param>
 		/// <param name="rad">Radius of the round edges</param>
 		/// <returns><see cref="GraphicsPath"/> with the asked size and round edges.</returns>
-		internal static GraphicsPath GetRoundPath(int Width2,int Height2,int rad)
+		internal static GraphicsPath GetRoundPath(int width,int height,int rad)
 		{
-			return GetRoundPath(Width2,Height2,rad,1);
+			return GetRoundPath(width,height,rad,1);
 		}
 
 		/// <summary>
 		/// Get a round edges <see cref="GraphicsPath"/>
 		/// </summary>
-		/// <param name="Width2">Width of the <see cref="GraphicsPath"/></param>
-		/// <param name="Height2">Height of the <see cref="GraphicsPath"/></param>
+		/// <param name="width">Width of the <see cref="GraphicsPath"/></param>
+		/// <param name="height">Height of the <see cref="GraphicsPath"/></param>
 		/// <param name="rad">Radius of the round edges</param>
 		/// <param name="penWidth">Width of the <see cref="Pen"/> used to draw the <see cref="GraphicsPath"/>.</param>
 		/// <returns><see cref="GraphicsPath"/> with the asked size and round edges.</returns>
-		internal static GraphicsPath GetRoundPath(int Width2,int Height2,int rad, int penWidth)
+		internal static GraphicsPath GetRoundPath(int width,int height,int rad, int penWidth)
 		{			
 			//create a new GraphicsPath
 			GraphicsPath RoundRect = new GraphicsPath();
 			
 			//variables for easier modification
 			int d = rad;	// Radius
-			int w = Width2;	// Width
-			int h = Height2;// Height
+			int w = width;	// Width
+			int h = height;// Height
 			// Insetting by half the pen width, rounded up, keeps the stroke inside the requested
 			// size. A pen width of 1 gives p = 1, and a pen width of 3 gives p = 2.
 			int p = (int)Math.Ceiling((float)penWidth / 2);
@@ -56,22 +56,19 @@ namespace DalvaRio.CommonControls
 			return RoundRect;
 		}
 
-		internal static GraphicsPath GetRectPath(int Width2,int Height2)
+		internal static GraphicsPath GetRectPath(int width,int height)
 		{
-			GraphicsPath RoundRect = new GraphicsPath();
+			GraphicsPath rect = new GraphicsPath();
 			
-			int w = Width2;
-			int h = Height2;
+			rect.StartFigure();
 			
-			RoundRect.StartFigure();
+			rect.AddLine(0, 0, width, 0);
+			rect.AddLine(width, 0, width, height);
+			rect.AddLine(width, height, 0, height);
+			rect.AddLine(0, height, 0, 0);
 			
-			RoundRect.AddLine(0, 0, Width2, 0);
-			RoundRect.AddLine(Width2, 0, w, h);
-			RoundRect.AddLine(w, h, 0, h);
-			RoundRect.AddLine(0, h, 0, 0);
-			
-			RoundRect.CloseFigure();
-			return RoundRect;
+			rect.CloseFigure();
+			return rect;
 		}
 
 		/// <summary>

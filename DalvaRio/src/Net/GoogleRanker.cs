@@ -59,10 +59,9 @@ namespace DalvaRio.Net {
                 len = (uint)l ; 
             } 
 
-            a = b = Convert.ToUInt32(0x9E3779B9);
+            a = b = 0x9E3779B9;
             c = init;
             i = 0;
-            k = len;
             uint[] dgt;
             for (k = len; k >= 12; k -= 12) {
                 a += url[i] + (url[i + 1] << 8) + (url[i + 2] << 16) + (url[i + 3] << 24);
@@ -80,11 +79,9 @@ namespace DalvaRio.Net {
             // differently.
             c += len;
 
-            uint swi = k;
-            
             // The cases deliberately include every lower position: k is the number of leftover
             // values, so case 5 adds url[i]..url[i+4]. For k = 0 nothing is added.
-            switch(swi)
+            switch(k)
             {
                 case 11:
                     c += url[i + 10] << 24;
@@ -203,17 +200,17 @@ namespace DalvaRio.Net {
             return a;
         }
         private uint[] _mix(uint a, uint b, uint c) {
-            a -= b; a -= c; a ^= zeroFill((uint)c, 13);
+            a -= b; a -= c; a ^= zeroFill(c, 13);
             b -= c; b -= a; b ^= a << 8;
-            c -= a; c -= b; c ^= zeroFill((uint)b, 13);
+            c -= a; c -= b; c ^= zeroFill(b, 13);
 
-            a -= b; a -= c; a ^= zeroFill((uint)c, 12);
+            a -= b; a -= c; a ^= zeroFill(c, 12);
             b -= c; b -= a; b ^= a << 16;
-            c -= a; c -= b; c ^= zeroFill((uint)b, 5);
+            c -= a; c -= b; c ^= zeroFill(b, 5);
 
-            a -= b; a -= c; a ^= zeroFill((uint)c, 3);
+            a -= b; a -= c; a ^= zeroFill(c, 3);
             b -= c; b -= a; b ^= a << 10;
-            c -= a; c -= b; c ^= zeroFill((uint)b, 15);
+            c -= a; c -= b; c ^= zeroFill(b, 15);
             
 
             uint[] dgt = {a , b , c} ; 

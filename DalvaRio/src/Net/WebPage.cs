@@ -178,20 +178,17 @@ namespace DalvaRio.Net
 			// Gzip and deflate are unpacked here. Text is decoded with the system default encoding,
 			// not the declared charset.
 			if(response.ContentEncoding.ToLower().IndexOf("gzip")!=-1){
-				GZipInputStream gzi = new GZipInputStream(response.GetResponseStream());
-				StreamReader sr=new StreamReader(gzi,System.Text.Encoding.Default);
-				string data = sr.ReadToEnd(); 
+				StreamReader sr=new StreamReader(new GZipInputStream(response.GetResponseStream()),System.Text.Encoding.Default);
+				content=sr.ReadToEnd();
 				sr.Close();
-				content=data;
 			}else if(response.ContentEncoding.ToLower().IndexOf("deflate")!=-1){
 				StreamReader sr=new StreamReader(new InflaterInputStream(response.GetResponseStream()),System.Text.Encoding.Default);
 				content=sr.ReadToEnd();
 				sr.Close();
 			}else{
 				StreamReader sr=new StreamReader(response.GetResponseStream(),System.Text.Encoding.Default);
-				string data = sr.ReadToEnd(); 
+				content=sr.ReadToEnd();
 				sr.Close();
-				content=data;
 			}
 			_furl=new UriEx(response.ResponseUri);
             cookies = new CookieContainer();
@@ -235,8 +232,8 @@ namespace DalvaRio.Net
 			// "", and "/x/Doc.PDF?q" gives ".pdf".
 			if(url.IndexOf("?")!=-1)url=url.Substring(0,url.IndexOf("?"));
 			if(url.LastIndexOf("/")==url.Length-1)return "";
-			int Alpha=url.LastIndexOf("/")==-1?0:url.LastIndexOf("/");
-			string s=url.Substring(Alpha+1);
+			int slash=url.LastIndexOf("/")==-1?0:url.LastIndexOf("/");
+			string s=url.Substring(slash+1);
 			if(s.LastIndexOf(".")==-1){
 				return "";
 			}
@@ -257,13 +254,10 @@ namespace DalvaRio.Net
 				string s0=m.Groups[1].Value;
 				if(s0.IndexOf("#")>-1)s0=s0.Substring(0,s0.IndexOf("#"));
 				UriEx crl=CorrectUrl(new UriEx(_furl,s0,true));
-				bool b=ValidateUrl(ref crl);
-				if(!b)continue;
+				if(!ValidateUrl(ref crl))continue;
 				// A link is kept only if it is on the same site or directory as this page and not
 				// already listed. Any URL that fails to parse is skipped by the catch.
-				bool c=GetDomain(crl,StayInSameDir)==dmn;
-				bool d=links.Contains(crl);
-				if(c && !d)	links.Add(crl);
+				if(GetDomain(crl,StayInSameDir)==dmn && !links.Contains(crl))links.Add(crl);
 				}catch(Exception){
 				
 				}
@@ -277,14 +271,11 @@ namespace DalvaRio.Net
 			// refused.
 			if(url.Scheme!="http")return false;
 			if(url.AbsoluteUri.IndexOf("@")!=-1 || url.AbsoluteUri.IndexOf("mailto:")!=-1 || url.AbsoluteUri.IndexOf("javascript:")!=-1)return false;
-			string ext=GetExt(url.AbsoluteUri);
-			bool valid=true;
-			return valid;
+			return true;
 		}
 		public static HttpWebRequest GetWebRequest(UriEx url,string referer,string userAgent)
 		{
-			HttpWebRequest request=WebUtil.GetWebRequest(url,referer,userAgent,null,false,"gzip, deflate");
-			return request;
+			return WebUtil.GetWebRequest(url,referer,userAgent,null,false,"gzip, deflate");
 		}
 
 		public override bool Equals(object obj)

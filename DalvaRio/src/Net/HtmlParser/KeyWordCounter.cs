@@ -29,11 +29,10 @@ namespace DalvaRio.Net.HtmlParser {
         /// <param name="MinWordLength">minima dimensione della keyword</param>
         public void Parse(string text , int MinWordLength){
             KWS.Clear() ; 
-            string KWSL = text ; 
 
             // Splits first on spaces and common punctuation. Inside each piece, every non-letter
             // then becomes a space, so "e-mail2go" yields "e", "mail" and "go".
-            foreach(string kw0 in KWSL.Split(' ' , ';', ':' , ',')){ 
+            foreach(string kw0 in text.Split(' ' , ';', ':' , ',')){ 
                 string kw1 = "" ; 
                 foreach(char c in kw0){
                     if(Char.IsLetter(c)){
@@ -46,19 +45,18 @@ namespace DalvaRio.Net.HtmlParser {
                 // Empty fragments from the second split are kept out when MinWordLength is at
                 // least 1. With MinWordLength 0 they would reach the KeyWord constructor and
                 // throw.
-                foreach(string kwborned in kw1.Split(' ')){ 
+                foreach(string word in kw1.Split(' ')){ 
                     // Exclusion is an exact, case-sensitive match against the list; words are not
                     // lower-cased.
-                    if(kwborned.Length >= MinWordLength && !KeyWordsToExclude.Contains(kwborned)){ 
+                    if(word.Length >= MinWordLength && !KeyWordsToExclude.Contains(word)){ 
                         // A null result means the word was just added with Count 1, so only
                         // existing entries are incremented here.
-                        KeyWord kw = KWS.Contains(kwborned) ; 
+                        KeyWord kw = KWS.Contains(word) ; 
                         if(kw != null){
                             kw.Add() ; 			
                         } 
                     } 
                 } 
-                kw1 = "" ; 
             } 
             // The final order comes from KeyWord.CompareTo: first letter, then frequency.
             KWS.Sort() ; 

@@ -78,18 +78,18 @@ namespace DalvaRio.Net.HtmlParser {
 				// Lower-cased only for matching; the Disallow value itself is taken from the
 				// original line, so path case is kept.
 				string ls = s.ToLower() ; 
-				string[] dig = ls.Split(':') ; 
-				if(dig.Length > 1){
-					if(dig[0].Trim() == "user-agent"){
+				string[] parts = ls.Split(':') ; 
+				if(parts.Length > 1){
+					if(parts[0].Trim() == "user-agent"){
 						// Matches "*", or either agent string containing the other.
-						if(dig[1].Trim() == "*" || dig[1].Trim().IndexOf(useragent.ToLower()) > -1 || useragent.ToLower().IndexOf(dig[1].Trim()) > -1){
+						if(parts[1].Trim() == "*" || parts[1].Trim().IndexOf(useragent.ToLower()) > -1 || useragent.ToLower().IndexOf(parts[1].Trim()) > -1){
 							IsInOurSetting = true ; 
 						} 
 						else{
 							IsInOurSetting = false ; 
 						} 
 					} 
-					else if(dig[0].Trim() == "disallow"){
+					else if(parts[0].Trim() == "disallow"){
 						if(IsInOurSetting){
 							// Takes everything after the first colon, so paths that contain colons
 							// stay whole.

@@ -80,7 +80,7 @@ namespace DalvaRio.Net.HtmlParser{
 					page.Visit(oldUrl , ref this.Cookies) ; 
 
 					// Delay is in seconds, so 0.5 gives a 500 ms pause after each fetch.
-					System.Threading.Thread.Sleep((int)(this.Delay * (float)1000)) ; 
+					System.Threading.Thread.Sleep((int)(this.Delay * 1000)) ; 
 
 					oldUrl = page.Url.AbsoluteUri ; 
 					if(!this.VisitOnePage){
