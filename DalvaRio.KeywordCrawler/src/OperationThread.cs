@@ -29,7 +29,7 @@ namespace DalvaRio.KeywordCrawler
 		private ArrayList alPages;
 
 		public OperationThread(UriEx StartingUrl, Font baseFont, int MinKWLength, int MinKWCount, int TopCount, string[] keywordtoexclude,
-			string[] pagestoexclude, bool vop, bool stayInSameDirectory, float delay)
+			string[] pagestoexclude, bool visitOnePage, bool stayInSameDirectory, float delay)
 		{
 			// The delay never drops below 0.5 seconds, so a smaller or negative value passed in is
 			// raised to 0.5.
@@ -56,7 +56,7 @@ namespace DalvaRio.KeywordCrawler
 				this.PagesToExclude.Add(i);
 			}
 
-			this.VisitOnePage = vop;
+			this.VisitOnePage = visitOnePage;
 		}
 
 		public void Start()

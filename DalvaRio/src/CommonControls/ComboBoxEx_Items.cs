@@ -376,7 +376,7 @@ namespace DalvaRio.CommonControls
 		/// <param name="context"></param>
 		public ComboBoxExItem(SerializationInfo info, StreamingContext context)
 		{ 
-			val=(object)info.GetValue("Value",typeof(object));
+			val=info.GetValue("Value",typeof(object));
 			imageindex=(int)info.GetValue("ImageIndex",typeof(int)); 
 		}
 		#endregion

@@ -18,18 +18,18 @@ namespace DalvaRio.Net.HtmlParser{
 		private Robots Bot ; 
 		private float Delay = 0.5f ; 
 
-		public Visitor(UriEx startingUrl , ArrayList pte , bool vop , bool stayInSameDir , string userAgent, Robots bot , float delay){
+		public Visitor(UriEx startingUrl , ArrayList pagesToExclude , bool visitOnePage , bool stayInSameDir , string userAgent, Robots bot , float delay){
 			this.Bot = bot ; 
 			this.UserAgent = userAgent ; 
 			this.Delay = delay ; 
 			this.StayInSameDir = stayInSameDir ; 
-			this.VisitOnePage = vop ; 
+			this.VisitOnePage = visitOnePage ; 
 			// Mutates the caller's list in place, stripping leading slashes and spaces so entries
 			// compare against page names.
-			for(int i = 0 ; i < pte.Count ; i++){
-				pte[i] = pte[i].ToString().TrimStart('/' , ' ') ; 
+			for(int i = 0 ; i < pagesToExclude.Count ; i++){
+				pagesToExclude[i] = pagesToExclude[i].ToString().TrimStart('/' , ' ') ; 
 			} 
-			this.PagesToExclude = pte ; 
+			this.PagesToExclude = pagesToExclude ; 
 			this.Pages = new Hashtable() ; 
 			this.ErrorPages = new ArrayList() ; 
 			this.Pages.Add(
