@@ -33,14 +33,15 @@ namespace DalvaRio.KeywordCrawler
             int currentpid = Process.GetCurrentProcess().Id;
             foreach (Process p in Process.GetProcesses())
             {
-                // The idle and system processes are skipped because their main module cannot be
-                // read.
-                if (p.Id != currentpid && p.ProcessName.ToLower() != "idle" && p.ProcessName.ToLower() != "system")
+                // Native executables, processes whose modules cannot be accessed and processes
+                // that have ended since the listing throw here; the empty catch skips them and
+                // checking continues.
+                try
                 {
-                    try
+                    // The idle and system processes are skipped because their main module cannot be
+                    // read.
+                    if (p.Id != currentpid && p.ProcessName.ToLower() != "idle" && p.ProcessName.ToLower() != "system")
                     {
-                        // Native executables and processes whose modules cannot be accessed throw
-                        // here; the empty catch skips them and checking continues.
                         Assembly assembly = System.Reflection.Assembly.LoadFile(p.MainModule.FileName);
                         if (assembly.FullName == name)
                         {
@@ -63,8 +64,8 @@ namespace DalvaRio.KeywordCrawler
                             return;
                         }
                     }
-                    catch {}
                 }
+                catch {}
             }
             // Reached only when no other running process has the same assembly name.
             Application.Run(new Form1());
